@@ -1,0 +1,43 @@
+using System;
+using Resto.Front.Api;
+using Serilog.Core;
+using Serilog.Events;
+
+namespace Plugin.LogEventSinks
+{
+	public class IikoSink : ILogEventSink
+	{
+		private readonly IFormatProvider _formatProvider;
+
+		public IikoSink(IFormatProvider formatProvider)
+		{
+			_formatProvider = formatProvider;
+		}
+
+		public void Emit(LogEvent logEvent)
+		{
+			// A null provider renders with the current culture.
+			string message = logEvent.RenderMessage(_formatProvider);
+
+			if (logEvent.Level == LogEventLevel.Error)
+			{
+				if (logEvent.Exception != null)
+				{
+					PluginContext.Log.Error(message, logEvent.Exception);
+				}
+				else
+				{
+					PluginContext.Log.Error(message);
+				}
+			}
+			else if (logEvent.Level == LogEventLevel.Information)
+			{
+				PluginContext.Log.Info(message);
+			}
+			else
+			{
+				PluginContext.Log.Warn(message);
+			}
+		}
+	}
+}
