@@ -59,6 +59,7 @@ namespace Plugin.Tests
                     logger.Error("Payment failed.");
                     logger.Information("Paid.");
                     logger.Warning("Balance is low.");
+                    logger.Fatal(exception, "Terminal lost.");
                 }
             });
 
@@ -68,6 +69,7 @@ namespace Plugin.Tests
                 "ERROR Payment failed.",
                 "INFO Paid.",
                 "WARN Balance is low.",
+                "ERROR Terminal lost. " + exception,
             }, lines);
         }
     }

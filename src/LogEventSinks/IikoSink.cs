@@ -19,7 +19,7 @@ namespace Plugin.LogEventSinks
 			// A null provider renders with the current culture.
 			string message = logEvent.RenderMessage(_formatProvider);
 
-			if (logEvent.Level == LogEventLevel.Error)
+			if (logEvent.Level >= LogEventLevel.Error)
 			{
 				if (logEvent.Exception != null)
 				{
